@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Handle to a scene object named type plus "Shell", e.g. "OffShell" for type "Off".
+/// </summary>
+public class Shell
+{
+    Transform transform;
+    Collider2D[] collider2D;
+    SpriteRenderer renderer;
+    public Shell(string type)
+    {
+        // GameObject.Find only sees active objects, so the shell must be active when this runs.
+        transform = GameObject.Find(type + "Shell").transform;
+        collider2D = transform.GetComponents<Collider2D>();
+        renderer = transform.GetComponent<SpriteRenderer>();
+    }
+
+    public void ShellEnabled(bool param)
+    {
+        renderer.enabled = param;
+        // Every collider is toggled, both solid and trigger ones.
+        foreach(Collider2D collider in collider2D)
+        {
+            collider.enabled = param;
+        }
+    }
+
+    public void SetPosition(Vector3 position, int direction)
+    {
+        transform.position = position;
+        // direction is expected to be 1 or -1 to mirror the shell horizontally.
+        transform.localScale = new Vector3(direction, transform.localScale.y, transform.localScale.z);
+    }
+
+    public void PlaySound()
+    {
+        transform.GetComponent<AudioSource>().Play();
+    }
+}
