@@ -155,14 +155,12 @@ public class LucertolaBehaviour : MonoBehaviour
             do
             {
 
-                // Moves opposite to the facing flag, so while isFacingRight it walks left.
-                direction = isFacingRight ? new Vector3(-1, 0, 0) : new Vector3(1, 0, 0);
+                direction = isFacingRight ? new Vector3(1, 0, 0) : new Vector3(-1, 0, 0);
 
-                transform.position += direction * speed * Time.deltaTime;
+                if (!isStunned)
+                    transform.position += direction * speed * Time.deltaTime;
 
                 timer -= Time.deltaTime;
-                // Stun is not checked here, so a timer-patrolling lizard keeps moving while
-                // stunned.
                 yield return null;
             } while (timer >= 0);
 
