@@ -57,7 +57,7 @@ namespace UnityEngine
         }
 
         public bool activeSelf { get; private set; } = true;
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf = value;
 
         public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(o => o.name == name);
