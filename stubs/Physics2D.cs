@@ -90,8 +90,8 @@ namespace UnityEngine
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) => Colliders().Where(c =>
         {
             c.Box(out var min, out var max);
-            var nearest = new Vector2(Math.Clamp(point.x, min.x, max.x), Math.Clamp(point.y, min.y, max.y));
-            return (point - nearest).magnitude <= radius;
+            float dx = point.x - Math.Clamp(point.x, min.x, max.x), dy = point.y - Math.Clamp(point.y, min.y, max.y);
+            return dx * dx + dy * dy <= radius * radius;
         }).ToArray();
 
         internal static List<Collider2D> Colliders() => Engine.All<Collider2D>().Where(c => c.enabled).ToList();
