@@ -19,6 +19,7 @@ public class LucertolaBehaviour : MonoBehaviour
     public float speed = 150;
     bool isFacingRight = true;
     bool isStunned = false;
+    int stunCount = 0;
     float stunTimer = 3;
     public bool isStatic = false;
 
@@ -216,13 +217,12 @@ public class LucertolaBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Calling again while stunned starts a second coroutine; the first one to end clears the stun
-    /// early.
+    /// Calling again while stunned starts a second coroutine; only the last one to end clears the stun.
     /// </summary>
     public void Stun()
     {
         isStunned = true;
-        
+        stunCount++;
         StartCoroutine(StunCoroutine());
     }
 
@@ -239,6 +239,8 @@ public class LucertolaBehaviour : MonoBehaviour
             yield return null;
 
         }
+        if (--stunCount > 0)
+            yield break;
         isStunned = false;
         Physics2D.IgnoreLayerCollision(9, 10, false);
         Physics2D.IgnoreLayerCollision(13, 10, false);

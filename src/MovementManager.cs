@@ -49,9 +49,12 @@ public class MovementManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // R reloads the current scene from scratch.
+        // R reloads the current scene from scratch, with time running as the reloaded menu is hidden.
         if (Input.GetKeyDown(KeyCode.R))
+        {
+            Time.timeScale = 1f;
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        }
 
         if (Input.GetKeyDown(KeyCode.E))
         {

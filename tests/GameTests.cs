@@ -57,6 +57,12 @@ public class GameTests
         Program.Play("R");
         Assert.Equal("scene1", Scene);
         Assert.Equal(0, At("Player").x);
+        Program.Play("Escape");
+        Program.Play("");
+        Program.Play("R");
+        Program.Play("");
+        Assert.Null(Find("Menu"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Theory]
