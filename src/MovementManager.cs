@@ -49,7 +49,7 @@ public class MovementManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // R reloads the current scene from scratch, with time running as the reloaded menu is hidden.
+        // R reloads the current scene from scratch; restores time first, so a reload while paused does not start frozen.
         if (Input.GetKeyDown(KeyCode.R))
         {
             Time.timeScale = 1f;
