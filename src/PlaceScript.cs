@@ -46,7 +46,6 @@ public class PlaceScript : MonoBehaviour
     {
         if (collision.tag == "Player")
         {
-            MovementManager manager = collision.gameObject.GetComponent<MovementManager>();
             collision.gameObject.GetComponent<MovementManager>().canPlace = false;
             pdm.CloseDialogueBox();
         }
