@@ -100,7 +100,7 @@ public class LucertolaBehaviour : MonoBehaviour
     {
         // Static lizards look all around within circleRadius; moving ones only see inside the
         // cone.
-        if ((isStatic))
+        if (isStatic)
             return CheckPlayerCircle();
         else
             return CheckPlayerRay();
