@@ -16,13 +16,13 @@ public class Shell
         renderer = transform.GetComponent<SpriteRenderer>();
     }
 
-    public void ShellEnabled(bool param)
+    public void ShellEnabled(bool enabled)
     {
-        renderer.enabled = param;
+        renderer.enabled = enabled;
         // Every collider is toggled, both solid and trigger ones.
         foreach(Collider2D collider in collider2D)
         {
-            collider.enabled = param;
+            collider.enabled = enabled;
         }
     }
 
